@@ -1,0 +1,7 @@
+namespace HQMFileConverter
+{
+    public sealed class DeathQuestTask : QuestTask
+    {
+        public int DeathCount { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.IO;
+
+namespace HQMFileConverter
+{
+    public interface IQuestLineReader
+    {
+        QuestLine ReadQuestLine(Stream inputStream);
+    }
+}

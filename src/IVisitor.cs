@@ -1,0 +1,9 @@
+namespace HQMFileConverter
+{
+    public interface IVisitor<T>
+    {
+        void Begin();
+        void Visit(T node);
+        void End();
+    }
+}

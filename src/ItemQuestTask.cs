@@ -1,0 +1,7 @@
+namespace HQMFileConverter
+{
+    public sealed class ItemQuestTask : QuestTask
+    {
+        public ItemRequirement[] Requirements { get; set; } = System.Array.Empty<ItemRequirement>();
+    }
+}

@@ -1,0 +1,7 @@
+namespace HQMFileConverter
+{
+    public enum ItemType : byte
+    {
+        Item = 0, Fluid
+    }
+}

@@ -1,0 +1,7 @@
+namespace HQMFileConverter
+{
+    public sealed class LocationQuestTask : QuestTask
+    {
+        public LocationRequirement[] Requirements { get; set; } = System.Array.Empty<LocationRequirement>();
+    }
+}

@@ -1,0 +1,7 @@
+namespace HQMFileConverter
+{
+    public enum RepeatType : byte
+    {
+        None = 0, Instant, Interval, Cooldown
+    }
+}

@@ -1,0 +1,7 @@
+namespace HQMFileConverter
+{
+    public sealed class ReputationKillQuestTask : ReputationTargetQuestTask
+    {
+        public int KillCount { get; set; }
+    }
+}

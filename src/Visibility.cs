@@ -1,0 +1,7 @@
+namespace HQMFileConverter
+{
+    public enum Visibility : byte
+    {
+        FullyVisible = 0, ShowLocation, None
+    }
+}
