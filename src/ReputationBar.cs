@@ -1,0 +1,7 @@
+namespace HQMFileConverter
+{
+    public sealed class ReputationBar
+    {
+        public int Data { get; set; }
+    }
+}
