@@ -60,7 +60,7 @@ namespace HQMFileConverter.Tests
         public static byte[] ItemNbt(string name)
         {
             var hex = "0a0000" + "0100016205" + "02000173fffe" + "030001690000012c" + "0400016c0000000000000009" + "050001663f800000"
-                + "060001643ff0000000000000" + "070001610000000201ff" + "0900014c0a00000001080001780001790000" + "0b00016e0000000100000007"
+                + "060001643ff0000000000000" + "070001610000000201ff" + "0900014c0a000000010800017800017900" + "0b00016e0000000100000007"
                 + "0a0007" + "646973706c6179" + "0800044e616d65" + name.Length.ToString("x4");
             var nbt = Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(2 * i, 2), 16));
             return nbt.Concat(Encoding.ASCII.GetBytes(name)).Concat(new byte[] { 0, 0 }).ToArray();
