@@ -6,16 +6,18 @@ namespace HQMFileConverter.Tests
     public class ProgramTests
     {
         [Fact]
-        public void ConvertsHqmToXaml()
+        public void ConvertsHqmToXamlAndXamlAgain()
         {
-            var input = Path.GetTempFileName() + ".hqm";
-            var output = Path.GetTempFileName();
-            File.WriteAllBytes(input, TestData.QuestLineFile());
-            File.WriteAllText(output, new string('x', 100000));
+            var hqm = Path.GetTempFileName() + ".hqm";
+            var xaml = Path.GetTempFileName() + ".xaml";
+            var again = Path.GetTempFileName();
+            File.WriteAllBytes(hqm, TestData.QuestLineFile());
+            File.WriteAllText(again, new string('x', 100000));
 
-            Assert.Equal(0, Program.Main(new[] { input, output }));
-            using (var stream = File.OpenRead(output))
-                Assert.Equal("A quest line", new XamlQuestLineReader().ReadQuestLine(stream).Description);
+            Assert.Equal(0, Program.Main(new[] { hqm, xaml }));
+            Assert.Equal(0, Program.Main(new[] { xaml, again }));
+            Assert.Contains("Description=\"A quest line\"", File.ReadAllText(xaml));
+            Assert.Equal(File.ReadAllText(xaml), File.ReadAllText(again));
         }
 
         [Fact]
