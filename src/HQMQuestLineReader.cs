@@ -1,4 +1,3 @@
-using fNbt;
 using System;
 using System.IO;
 using System.Text;
