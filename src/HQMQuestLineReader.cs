@@ -98,7 +98,7 @@ namespace HQMFileConverter
                     }
 
                     q.RepeatType = (RepeatType)r.ReadInt32(2);
-                    if ((q.RepeatType == RepeatType.Cooldown || q.RepeatType == RepeatType.Interval))
+                    if (q.RepeatType == RepeatType.Cooldown || q.RepeatType == RepeatType.Interval)
                     {
                         q.RepeatIntervalHours = r.ReadInt32(32);
                     }
