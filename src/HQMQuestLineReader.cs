@@ -255,11 +255,11 @@ namespace HQMFileConverter
                         var rs = q.CommonRewards = new ItemStack[r.ReadInt32(3)];
                         for (var j = 0; j < rs.Length; ++j)
                         {
-                            var r0 = rs[j] = new ItemStack();
-                            r0.ItemId = r.ReadString(16);
-                            r0.Size = r.ReadInt32(16);
-                            r0.Damage = r.ReadInt32(16);
-                            r0.NBT = r.ReadNBT();
+                            var reward = rs[j] = new ItemStack();
+                            reward.ItemId = r.ReadString(16);
+                            reward.Size = r.ReadInt32(16);
+                            reward.Damage = r.ReadInt32(16);
+                            reward.NBT = r.ReadNBT();
                         }
                     }
 
@@ -268,11 +268,11 @@ namespace HQMFileConverter
                         var rs = q.PickOneRewards = new ItemStack[r.ReadInt32(3)];
                         for (var j = 0; j < rs.Length; ++j)
                         {
-                            var r0 = rs[j] = new ItemStack();
-                            r0.ItemId = r.ReadString(16);
-                            r0.Size = r.ReadInt32(16);
-                            r0.Damage = r.ReadInt32(16);
-                            r0.NBT = r.ReadNBT();
+                            var reward = rs[j] = new ItemStack();
+                            reward.ItemId = r.ReadString(16);
+                            reward.Size = r.ReadInt32(16);
+                            reward.Damage = r.ReadInt32(16);
+                            reward.NBT = r.ReadNBT();
                         }
                     }
 
@@ -308,11 +308,11 @@ namespace HQMFileConverter
                     var rs = bag.Rewards = new ItemStack[r.ReadInt32(6)];
                     for (var j = 0; j < rs.Length; ++j)
                     {
-                        var r0 = rs[j] = new ItemStack();
-                        r0.ItemId = r.ReadString(16);
-                        r0.Size = r.ReadInt32(16);
-                        r0.Damage = r.ReadInt32(16);
-                        r0.NBT = r.ReadNBT();
+                        var reward = rs[j] = new ItemStack();
+                        reward.ItemId = r.ReadString(16);
+                        reward.Size = r.ReadInt32(16);
+                        reward.Damage = r.ReadInt32(16);
+                        reward.NBT = r.ReadNBT();
                     }
 
                     if (r.ReadBoolean())
