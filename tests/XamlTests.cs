@@ -2,6 +2,9 @@ using System.IO;
 using System.Text;
 using Xunit;
 
+// Mono's System.Xaml shares type state that is not safe across threads, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace HQMFileConverter.Tests
 {
     public class XamlTests
